@@ -97,7 +97,7 @@ public class SavePlaylistWorkerClass
                 {
                     // The first file is opened rather than inserted, so it becomes the base
                     // presentation that later files are appended to and that is saved.
-                    _container.BeginInvoke(_progressDelegate, new object[] { Utility.GetShortString(Utility.GetString(Constants.Strings.StitchingStatus, Path.GetFileNameWithoutExtension(_slidePaths[0])), maxLength), 0, false });
+                    _container.BeginInvoke(_progressDelegate, new object[] { Utility.GetShortString(Utility.GetString(Constants.Strings.CurrentFileStatus, Path.GetFileNameWithoutExtension(_slidePaths[0])), maxLength), 0, false });
 
                     ppPres = ppApp.Presentations.Open(_slidePaths[0], MsoTriState.msoCTrue, MsoTriState.msoCTrue, MsoTriState.msoFalse);
                 }
@@ -105,7 +105,7 @@ public class SavePlaylistWorkerClass
                 // Starts at 1 because index 0 is the base presentation opened above.
                 for (var index = 1; index < _slidePaths.Length && !_cancel; index++)
                 {
-                    _container.BeginInvoke(_progressDelegate, new object[] { Utility.GetShortString(Utility.GetString(Constants.Strings.StitchingStatus, Path.GetFileNameWithoutExtension(_slidePaths[index])), maxLength), index, false });
+                    _container.BeginInvoke(_progressDelegate, new object[] { Utility.GetShortString(Utility.GetString(Constants.Strings.CurrentFileStatus, Path.GetFileNameWithoutExtension(_slidePaths[index])), maxLength), index, false });
 
                     // The slide count before insertion, so inserted slides are numbered from
                     // previousIndex + 1. With 4 existing slides and a 3-slide file, the new slides

@@ -250,7 +250,8 @@ namespace Selvivex.SlideStitcher
 			this._optionsMenuItem.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 			this._refreshMenuItem,
 			this._settingsMenuItem,
-			this._registerMenuItem});
+			this._registerMenuItem,
+			this._languageMenuItem});
 			this._optionsMenuItem.Text = "";
 			this._refreshMenuItem.Index = 0;
 			this._refreshMenuItem.Shortcut = System.Windows.Forms.Shortcut.F5;
@@ -324,7 +325,7 @@ namespace Selvivex.SlideStitcher
 			this._slideFoldersLabel.Location = new System.Drawing.Point(8, 8);
 			this._slideFoldersLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this._slideFoldersLabel.Name = "_slideFoldersLabel";
-			this._slideFoldersLabel.Size = new System.Drawing.Size(96, 12);
+			this._slideFoldersLabel.Size = new System.Drawing.Size(96, 16);
 			this._slideFoldersLabel.Text = "Slide Folders";
 			// 
 			// _slidesLabel
@@ -332,7 +333,7 @@ namespace Selvivex.SlideStitcher
 			this._slidesLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this._slidesLabel.Location = new System.Drawing.Point(256, 8);
 			this._slidesLabel.Name = "_slidesLabel";
-			this._slidesLabel.Size = new System.Drawing.Size(96, 12);
+			this._slidesLabel.Size = new System.Drawing.Size(96, 16);
 			this._slidesLabel.TabIndex = 15;
 			this._slidesLabel.TabStop = false;
 			this._slidesLabel.Text = "Available Slides";
@@ -475,6 +476,7 @@ namespace Selvivex.SlideStitcher
 			_deleteSlideContextMenuItem.Text = Utility.GetString(Constants.Strings.DeleteSlideContextMenu);
 
 			_removeSlideFromPlayListMenuItem.Text = Utility.GetString(Constants.Strings.RemoveSlideFromPlayListContextMenu);
+			_removeSlideFromPlayListButton.Text = Utility.GetString(Constants.Strings.RemoveSlideFromPlayListContextMenu);
 
 			_removeSlideFolderMenuItem.Text = Utility.GetString(Constants.Strings.RemoveContextMenuItem);
 
@@ -733,6 +735,9 @@ namespace Selvivex.SlideStitcher
 			_slidePath = _directoryList.CurrentPath;
 			Utility.VerifyPath(_slidePath);
 			RefreshSlideList(_directoryList.CurrentPath);
+			// Mono scales the controls by the font after the form's own resize, so the layout is
+			// laid again once the form is loaded.
+			SlideStitcher_Resize(this, e);
 		}
 
 		internal void RefreshSlideList(string currentDirectory)
@@ -1044,7 +1049,7 @@ namespace Selvivex.SlideStitcher
 
 			if (_slideList.SelectedIndices.Count == 1)
 			{
-				deleteFiles = MessageBox.Show(	Utility.GetString(Constants.Strings.ConfirmDeleteFile, Path.GetFileNameWithoutExtension(((SlideListItem)_slideList.SelectedItem).Path)), 
+				deleteFiles = MessageBox.Show(	Utility.GetString(Constants.Strings.ConfirmDeleteSlideMessage, Path.GetFileNameWithoutExtension(((SlideListItem)_slideList.SelectedItem).Path)), 
 								Utility.GetString(Constants.Strings.ConfirmDeleteTitle), 
 								MessageBoxButtons.YesNo) == DialogResult.Yes;
 			}
@@ -1080,7 +1085,7 @@ namespace Selvivex.SlideStitcher
 					}
 					else
 					{
-						MessageBox.Show(Utility.GetString(Constants.Strings.WarningCouldNotDeleteFile, failedName), Utility.GetString(Constants.Strings.WarningCouldNotDeleteTitle), MessageBoxButtons.OK);
+						MessageBox.Show(Utility.GetString(Constants.Strings.WarningCouldNotDeleteSpecificFile, failedName), Utility.GetString(Constants.Strings.WarningCouldNotDeleteTitle), MessageBoxButtons.OK);
 					}
 				}
 			}

@@ -29,8 +29,8 @@ namespace Selvivex.SlideStitcher {
 			long regLongTrialKey2 = Registry.GetLongDup("TI");
 
 			DateTime currentTime = DateTime.UtcNow;
-			DateTime authTime1 = DateTime.FromFileTime(regLongTrialKey1);
-			DateTime authTime2 = DateTime.FromFileTime(regLongTrialKey2);
+			DateTime authTime1 = DateTime.FromFileTimeUtc(regLongTrialKey1);
+			DateTime authTime2 = DateTime.FromFileTimeUtc(regLongTrialKey2);
 
 			// The seconds field of 1 is the marker StartTrial writes, and both stored copies must
 			// agree. A missing, altered or mismatched value is treated as no trial.
@@ -46,7 +46,7 @@ namespace Selvivex.SlideStitcher {
 					{
 						// Days counts whole days only, so adding 1 shows any partial day as a full
 						// one. For example, 20 days 3 hours remaining is shown as 21.
-						MessageBox.Show(GetString(Constants.Strings.TrialInfoText, (tsRemaining.Days + 1).ToString(CultureInfo.InvariantCulture)),
+						MessageBox.Show(GetString(Constants.Strings.TrialDaysLeft, (tsRemaining.Days + 1).ToString(CultureInfo.InvariantCulture)),
 							GetString(Constants.Strings.TrialCountdownTitle, null));
 					}
 
@@ -59,8 +59,9 @@ namespace Selvivex.SlideStitcher {
 
 		internal static void StartTrial()
 		{
-			// Set 21 days after current time UTC
-			DateTime authTime = DateTime.UtcNow.AddDays(21);
+			// Set 21 days after current time UTC, less the second that is added back below, so the
+			// end never lies past 21 days from now
+			DateTime authTime = DateTime.UtcNow.AddDays(21).AddSeconds(-1);
 
             // Strip the seconds and add on 1 so we can validate
             authTime = authTime.AddSeconds(-authTime.Second);
@@ -157,13 +158,13 @@ namespace Selvivex.SlideStitcher {
             }
             
             // Get the localized string using the application's current culture
-            strResource = _resources.GetString(stringId.ToString(CultureInfo.InvariantCulture), SlideStitcher.CurrentCultureInfo);
+            strResource = _resources.GetString(stringId.ToString(CultureInfo.InvariantCulture), SlideStitcher.CultureInfo);
 
             // A missing resource returns null. With null args, the text is returned unformatted.
             if (strResource != null && args != null)
             {
                 // Format the data if necessary.
-                strResource = String.Format(SlideStitcher.CurrentCultureInfo, strResource, args);
+                strResource = String.Format(SlideStitcher.CultureInfo, strResource, args);
             }
 
             return strResource;
