@@ -1,0 +1,99 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Selvivex.SlideStitcher.Tests
+{
+    /// <summary>
+    /// Jobs 2, 4, 5 and 6: slide folders and the decks in them.
+    /// </summary>
+    public class FolderTests
+    {
+        public FolderTests()
+        {
+            Ui.Clean();
+        }
+
+        [Fact]
+        public void AddedFolderIsRememberedAndRemoveDropsIt()
+        {
+            var talks = Directory.CreateDirectory(Path.Combine(Ui.Home, "Talks")).FullName;
+            using (var window = Ui.Start())
+            {
+                Ui.Field<DirectoryList>(window, "_directoryList").AddNewSlideDirectory(talks);
+            }
+
+            using (var window = Ui.Start())
+            {
+                var folders = Ui.Field<DirectoryList>(window, "_directoryList");
+                Assert.Equal(new[] { "My Slides", "Talks" }, Ui.Names(folders));
+
+                folders.SelectedIndex = 1;
+                Ui.Answer(DialogResult.Yes);
+                Ui.Click(window, "_removeSlideFolderButton_LinkClicked");
+
+                Assert.Equal(new[] { "My Slides" }, Ui.Names(folders));
+                Assert.Equal(new[] { Ui.MySlides }, Registry.GetStrings(Registry.RootKey.CurrentUser, Constants.RegInfo.SlideDirectoriesRegistryValueName));
+            }
+        }
+
+        [Fact]
+        public void SelectedFolderListsDecksAndShortcutsAndF5ShowsNewDecks()
+        {
+            var talks = Path.Combine(Ui.Home, "Talks");
+            Ui.Deck(talks, "Intro.ppt", "Ocean", 1);
+            Ui.Deck(talks, "Talk.ppt.lnk", "Ocean", 1);
+            Ui.Deck(talks, "notes.txt", "Ocean", 1);
+            using (var window = Ui.Start())
+            {
+                var folders = Ui.Field<DirectoryList>(window, "_directoryList");
+                var slides = Ui.Field<ListBox>(window, "_slideList");
+                folders.AddNewSlideDirectory(talks);
+                folders.SelectedIndex = 1;
+                Assert.Equal(new[] { "Intro", "Talk" }, Ui.Names(slides));
+
+                Ui.Quiet(window);
+                Ui.Deck(talks, "Extra.ppt", "Ocean", 1);
+                Ui.Click(window, "_refreshMenuItem_Click");
+                Assert.Equal(new[] { "Extra", "Intro", "Talk" }, Ui.Names(slides));
+            }
+        }
+
+        [Fact]
+        public void AddFileCopiesTheDeckIntoTheCurrentFolder()
+        {
+            var deck = Ui.Deck(Path.Combine(Ui.Home, "Elsewhere"), "New.ppt", "Ocean", 1);
+            using (var window = Ui.Start())
+            {
+                Ui.Quiet(window);
+                Ui.Call(window, "AddFile", deck);
+                window.RefreshSlideList(Ui.MySlides);
+
+                Assert.True(File.Exists(Path.Combine(Ui.MySlides, "New.ppt")));
+                Assert.Equal(new[] { "New" }, Ui.Names(Ui.Field<ListBox>(window, "_slideList")));
+            }
+        }
+
+        [Fact]
+        public void DeleteRemovesTheSelectedDecksOnlyWhenConfirmed()
+        {
+            var first = Ui.Deck(Ui.MySlides, "A.ppt", "Ocean", 1);
+            var second = Ui.Deck(Ui.MySlides, "B.ppt", "Ocean", 1);
+            using (var window = Ui.Start())
+            {
+                Ui.Quiet(window);
+                var slides = Ui.Field<ListBox>(window, "_slideList");
+                slides.SetSelected(0, true);
+                slides.SetSelected(1, true);
+
+                Ui.Answer(DialogResult.No);
+                Ui.Click(window, "_deleteSlideBtn_LinkClicked");
+                Assert.True(File.Exists(first) && File.Exists(second));
+
+                Ui.Answer(DialogResult.Yes);
+                Ui.Click(window, "_deleteSlideBtn_LinkClicked");
+                Assert.False(File.Exists(first) || File.Exists(second));
+            }
+        }
+    }
+}
