@@ -23,6 +23,7 @@ namespace Selvivex.SlideStitcher.Tests
                 language.MenuItems[1].PerformClick();
                 Assert.Equal("文件(&F)", file.Text);
                 Assert.Equal("幻灯片拼接器", window.Text);
+                Assert.Equal("移除", Ui.Field<LinkLabel>(window, "_removeSlideFromPlayListButton").Text);
 
                 language.MenuItems[0].PerformClick();
                 Assert.Equal("&File", file.Text);

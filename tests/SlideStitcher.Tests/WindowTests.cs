@@ -123,6 +123,7 @@ namespace Selvivex.SlideStitcher.Tests
         {
             using (var window = Ui.Start())
             {
+                Assert.Equal(window.Width * 2 / 3, Ui.Field<ListBox>(window, "_playList").Left);
                 window.Size = new Size(900, 600);
                 Application.DoEvents();
 
