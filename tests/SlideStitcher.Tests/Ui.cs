@@ -25,6 +25,8 @@ namespace Selvivex.SlideStitcher.Tests
         /// </summary>
         internal static void Clean()
         {
+            // What is deleted here is the program's state in HOME: only a HOME of the tests' own.
+            Assert.StartsWith(Path.GetTempPath(), Home);
             Registry.Close();
             foreach (var key in new[] { Constants.RegInfo.RegistryPath, Constants.RegInfo.RegistryPathDup })
             {
