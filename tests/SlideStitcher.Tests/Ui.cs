@@ -132,13 +132,7 @@ namespace Selvivex.SlideStitcher.Tests
 
         internal static T Field<T>(object target, string name)
         {
-            var type = target.GetType();
-            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-            {
-                type = type.BaseType;
-            }
-
-            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         internal static object Call(object target, string name, params object[] args)
