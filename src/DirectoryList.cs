@@ -85,11 +85,12 @@ namespace Selvivex.SlideStitcher
 
 		/// <summary>
 		/// Until this is set, selection changes update the watched folder but do not refresh the
-		/// slide list.
+		/// slide list. The watcher's events are then raised on the window's thread.
 		/// </summary>
 		public void Initialize(SlideStitcher slideStitcher)
 		{
 			_slideStitcher = slideStitcher; 
+			_fileSystemWatcher.SynchronizingObject = slideStitcher;
 		}
 
 		public String CurrentPath

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -52,10 +53,16 @@ namespace Selvivex.SlideStitcher.Tests
                 folders.SelectedIndex = 1;
                 Assert.Equal(new[] { "Intro", "Talk" }, Ui.Names(slides));
 
-                Ui.Quiet(window);
+                // The watcher's event waits for the window's thread, and then lists the deck once.
                 Ui.Deck(talks, "Extra.ppt", "Ocean", 1);
-                Ui.Click(window, "_refreshMenuItem_Click");
+                Thread.Sleep(Ui.WatcherDelay);
+                Assert.Equal(new[] { "Intro", "Talk" }, Ui.Names(slides));
+                Ui.Pump();
                 Assert.Equal(new[] { "Extra", "Intro", "Talk" }, Ui.Names(slides));
+
+                Ui.Deck(talks, "Late.ppt", "Ocean", 1);
+                Ui.Click(window, "_refreshMenuItem_Click");
+                Assert.Equal(new[] { "Extra", "Intro", "Late", "Talk" }, Ui.Names(slides));
             }
         }
 
@@ -65,12 +72,15 @@ namespace Selvivex.SlideStitcher.Tests
             var deck = Ui.Deck(Path.Combine(Ui.Home, "Elsewhere"), "New.ppt", "Ocean", 1);
             using (var window = Ui.Start())
             {
-                Ui.Quiet(window);
+                var slides = Ui.Field<ListBox>(window, "_slideList");
                 Ui.Call(window, "AddFile", deck);
-                window.RefreshSlideList(Ui.MySlides);
+                Thread.Sleep(Ui.WatcherDelay);
+                Assert.Empty(slides.Items);
 
+                window.RefreshSlideList(Ui.MySlides);
+                Ui.Pump();
                 Assert.True(File.Exists(Path.Combine(Ui.MySlides, "New.ppt")));
-                Assert.Equal(new[] { "New" }, Ui.Names(Ui.Field<ListBox>(window, "_slideList")));
+                Assert.Equal(new[] { "New" }, Ui.Names(slides));
             }
         }
 
@@ -81,7 +91,6 @@ namespace Selvivex.SlideStitcher.Tests
             var second = Ui.Deck(Ui.MySlides, "B.ppt", "Ocean", 1);
             using (var window = Ui.Start())
             {
-                Ui.Quiet(window);
                 var slides = Ui.Field<ListBox>(window, "_slideList");
                 slides.SetSelected(0, true);
                 slides.SetSelected(1, true);
@@ -93,6 +102,8 @@ namespace Selvivex.SlideStitcher.Tests
                 Ui.Answer(DialogResult.Yes);
                 Ui.Click(window, "_deleteSlideBtn_LinkClicked");
                 Assert.False(File.Exists(first) || File.Exists(second));
+                Ui.Pump();
+                Assert.Empty(slides.Items);
             }
         }
     }

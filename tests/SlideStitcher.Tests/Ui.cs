@@ -95,11 +95,21 @@ namespace Selvivex.SlideStitcher.Tests
         }
 
         /// <summary>
-        /// Stops the folder watcher, so that only the test's own calls refresh the slide list.
+        /// Long enough for the folder watcher to see a change.
         /// </summary>
-        internal static void Quiet(SlideStitcher window)
+        internal const int WatcherDelay = 1500;
+
+        /// <summary>
+        /// Lets the window handle its messages, the folder watcher's events among them.
+        /// </summary>
+        internal static void Pump()
         {
-            Field<FileSystemWatcher>(Field<DirectoryList>(window, "_directoryList"), "_fileSystemWatcher").EnableRaisingEvents = false;
+            var end = DateTime.Now.AddMilliseconds(WatcherDelay);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         /// <summary>
