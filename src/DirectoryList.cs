@@ -47,6 +47,9 @@ namespace Selvivex.SlideStitcher
 				}
 
 				_currentPath = slideDirectories[0]; 
+				// A first folder deleted or renamed since the last run is made again, as for the
+				// default folder below.
+				Utility.VerifyPath(_currentPath);
 			}
 			else
 			{
@@ -62,15 +65,19 @@ namespace Selvivex.SlideStitcher
 			// Initialize the FileSystemWatcher object.
 			_fileSystemWatcher = new System.IO.FileSystemWatcher();
 			_fileSystemWatcher.IncludeSubdirectories = false;
-			// The watcher needs an existing folder path here, and it watches that folder only.
-			_fileSystemWatcher.Path = _currentPath;	      
+			// The watcher needs an existing folder path here, and it watches that folder only; a
+			// folder that could not be made (an unplugged drive) is not watched.
+			if (Directory.Exists(_currentPath))
+			{
+				_fileSystemWatcher.Path = _currentPath;	      
+			}
 
 			_fileSystemWatcher.Created += new System.IO.FileSystemEventHandler(_fileSystemWatcher_Created);
 			_fileSystemWatcher.Deleted += new System.IO.FileSystemEventHandler(_fileSystemWatcher_Deleted);
 			_fileSystemWatcher.Renamed += new System.IO.RenamedEventHandler(_fileSystemWatcher_Renamed);
 
 			// Begin watching.
-			_fileSystemWatcher.EnableRaisingEvents = true;
+			_fileSystemWatcher.EnableRaisingEvents = Directory.Exists(_currentPath);
 
 			if (slideDirectories.Length > 0)
 			{
@@ -99,13 +106,13 @@ namespace Selvivex.SlideStitcher
 			{
 				return _currentPath; 
 			}
-			// A null path stops the watcher instead of being assigned, because the watcher does
-			// not accept an empty path.
+			// A null path, or a folder that is gone, stops the watcher instead of being assigned,
+			// because the watcher accepts only an existing folder.
 			set
 			{
 				_currentPath = value;
 
-				if (_currentPath != null)
+				if (_currentPath != null && Directory.Exists(_currentPath))
 				{
 					_fileSystemWatcher.Path = _currentPath;
 					_fileSystemWatcher.EnableRaisingEvents = true;
@@ -136,22 +143,23 @@ namespace Selvivex.SlideStitcher
 		#region FileSystemWatcher Event Handlers
 
 		/// <summary>
-		/// Any create, delete or rename in the current folder reloads the whole slide list.
+		/// Any create, delete or rename in the current folder reloads the whole slide list, once
+		/// Initialize has handed the window.
 		/// </summary>
 		private void _fileSystemWatcher_Renamed(object sender, System.IO.RenamedEventArgs e)
 		{
-			_slideStitcher.RefreshSlideList(this.CurrentPath); 
+			_slideStitcher?.RefreshSlideList(this.CurrentPath); 
 		}
 
 		private void _fileSystemWatcher_Deleted(object sender, System.IO.FileSystemEventArgs e)
 		{
-			_slideStitcher.RefreshSlideList(this.CurrentPath); 
+			_slideStitcher?.RefreshSlideList(this.CurrentPath); 
 		}
 
 		// New File Created
 		private void _fileSystemWatcher_Created(object sender, System.IO.FileSystemEventArgs e)
 		{
-			_slideStitcher.RefreshSlideList(this.CurrentPath); 
+			_slideStitcher?.RefreshSlideList(this.CurrentPath); 
 		}
 
 		#endregion

@@ -742,8 +742,9 @@ namespace Selvivex.SlideStitcher
 
 		internal void RefreshSlideList(string currentDirectory)
 		{
+			// A folder that is gone lists nothing.
 			_slideList.Items.Clear();
-			if (currentDirectory != null)
+			if (currentDirectory != null && Directory.Exists(currentDirectory))
 			{
 				AddToSlideList(currentDirectory);
 			}
@@ -786,14 +787,23 @@ namespace Selvivex.SlideStitcher
 		private void AddFile(string newFile)
 		{
 			// File.Copy without overwrite throws if the current folder already has a file with the
-			// same name.
-			File.Copy(newFile, Path.Combine(_directoryList.CurrentPath, Path.GetFileName(newFile)));
+			// same name; that deck is kept, and the user is told why nothing was added.
+			try
+			{
+				File.Copy(newFile, Path.Combine(_directoryList.CurrentPath, Path.GetFileName(newFile)));
+			}
+			catch (IOException ex)
+			{
+				MessageBox.Show(ex.Message, Utility.GetString(Constants.Strings.ErrorDialogTitle));
+			}
 		}
 
 		private void _aboutMenuItem_Click(object sender, System.EventArgs e)
 		{
-			AboutBox aboutBox = new AboutBox();
-			aboutBox.ShowDialog();
+			using (AboutBox aboutBox = new AboutBox())
+			{
+				aboutBox.ShowDialog();
+			}
 		}
 
 		private void _deleteSlideBtn_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -24,12 +25,21 @@ namespace Selvivex.SlideStitcher.Tests
                 Ui.Field<DirectoryList>(window, "_directoryList").AddNewSlideDirectory(talks);
             }
 
+            // Both folders are deleted before the next start: the first is made again and
+            // watched, and the other, when selected, lists nothing.
+            Directory.Delete(Ui.MySlides, true);
+            Directory.Delete(talks, true);
             using (var window = Ui.Start())
             {
                 var folders = Ui.Field<DirectoryList>(window, "_directoryList");
                 Assert.Equal(new[] { "My Slides", "Talks" }, Ui.Names(folders));
+                var slides = Ui.Field<ListBox>(window, "_slideList");
+                Ui.Deck(Ui.MySlides, "Intro.ppt", "Ocean", 1);
+                Ui.Pump();
+                Assert.Equal(new[] { "Intro" }, Ui.Names(slides));
 
                 folders.SelectedIndex = 1;
+                Assert.Empty(slides.Items);
                 Ui.Answer(DialogResult.Yes);
                 Ui.Click(window, "_removeSlideFolderButton_LinkClicked");
 
@@ -81,6 +91,13 @@ namespace Selvivex.SlideStitcher.Tests
                 Ui.Pump();
                 Assert.True(File.Exists(Path.Combine(Ui.MySlides, "New.ppt")));
                 Assert.Equal(new[] { "New" }, Ui.Names(slides));
+
+                // A deck of the same name is refused with a box, and the one in the folder stays.
+                var captions = new List<string>();
+                Ui.Answer(DialogResult.OK, captions);
+                Ui.Call(window, "AddFile", Ui.Deck(Path.Combine(Ui.Home, "Other"), "New.ppt", "Desert", 1));
+                Assert.Equal(new[] { "Error" }, captions);
+                Assert.Equal(File.ReadAllText(deck), File.ReadAllText(Path.Combine(Ui.MySlides, "New.ppt")));
             }
         }
 
