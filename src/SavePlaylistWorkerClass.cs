@@ -211,8 +211,9 @@ public class SavePlaylistWorkerClass
             }
             catch (Exception ex)
             {
-                // Any automation failure is reported to the user and swallowed; the completion
-                // report below is still sent unless cancelled.
+                // Any automation failure is reported to the user, and the run then ends as a
+                // cancelled one does, with no completion report.
+                _cancel = true;
                 MessageBox.Show(Utility.GetString(Constants.Strings.ErrorAutomatingPowerPoint) + "\n" + ex.Message, Utility.GetString(Constants.Strings.ErrorDialogTitle));
             }
         }

@@ -1002,11 +1002,13 @@ namespace Selvivex.SlideStitcher
 
 		private void _settingsMenuItem_Click(object sender, System.EventArgs e)
 		{
-			SettingsDlg settingsDlg = new SettingsDlg();
-			settingsDlg.LoadSettings();
-			if (settingsDlg.ShowDialog() == DialogResult.OK)
+			using (SettingsDlg settingsDlg = new SettingsDlg())
 			{
-				settingsDlg.SaveSettings();
+				settingsDlg.LoadSettings();
+				if (settingsDlg.ShowDialog() == DialogResult.OK)
+				{
+					settingsDlg.SaveSettings();
+				}
 			}
 		}
 
@@ -1080,9 +1082,10 @@ namespace Selvivex.SlideStitcher
 						failedName = Path.GetFileNameWithoutExtension(slideListItem.Path);
 					}
 				}
-				// Files are removed from disk, but the slide list is not reloaded here, so the
-				// entries stay until the next refresh.
+				// Files are removed from disk, and the slide list is reloaded so the deleted
+				// entries do not stay.
 				_slideList.ClearSelected();
+				RefreshSlideList(_directoryList.CurrentPath);
 			}
 
 			if (!allDeleted)
