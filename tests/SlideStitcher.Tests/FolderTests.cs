@@ -7,7 +7,7 @@ using Xunit;
 namespace Selvivex.SlideStitcher.Tests
 {
     /// <summary>
-    /// Jobs 2, 4, 5 and 6: slide folders and the decks in them.
+    /// Slide folders and the decks in them.
     /// </summary>
     public class FolderTests
     {

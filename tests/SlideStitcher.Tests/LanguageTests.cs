@@ -8,7 +8,7 @@ using Xunit;
 namespace Selvivex.SlideStitcher.Tests
 {
     /// <summary>
-    /// Job 12: the English and Chinese string tables.
+    /// The English and Chinese string tables.
     /// </summary>
     public class LanguageTests
     {

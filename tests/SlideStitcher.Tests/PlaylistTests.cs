@@ -5,7 +5,7 @@ using Xunit;
 namespace Selvivex.SlideStitcher.Tests
 {
     /// <summary>
-    /// Jobs 8 and 15: building the playlist, and the rows of ToolTipListBox.
+    /// Building the playlist, and the rows of ToolTipListBox.
     /// </summary>
     public class PlaylistTests
     {

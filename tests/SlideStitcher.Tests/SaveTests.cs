@@ -5,7 +5,7 @@ using Xunit;
 namespace Selvivex.SlideStitcher.Tests
 {
     /// <summary>
-    /// Jobs 9 and 10: stitching the playlist with the PowerPoint stand-in, and the settings it uses.
+    /// Stitching the playlist with the PowerPoint stand-in, and the settings it uses.
     /// </summary>
     public class SaveTests
     {

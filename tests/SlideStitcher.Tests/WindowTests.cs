@@ -9,7 +9,7 @@ using Xunit;
 namespace Selvivex.SlideStitcher.Tests
 {
     /// <summary>
-    /// Jobs 11, 13, 14 and 16, and the progress form of job 9.
+    /// Registration, About, Exit, the layout, and the progress form of a save.
     /// </summary>
     public class WindowTests
     {
