@@ -14,7 +14,7 @@ namespace Selvivex.SlideStitcher
 		#region UI
 		internal class UI
 		{
-			internal const int HSpace = (int)4;
+			internal const int HSpace = 4;
 		} // UI
 		#endregion
 

@@ -877,8 +877,8 @@ namespace Selvivex.SlideStitcher
 				_addSlideBtn.Location = new Point(listWidth, 24);
 				// The delete link is placed just after the measured width of the add link, so it
 				// does not overlap when the localized text changes length.
-				_deleteSlideBtn.Location = new Point(listWidth + 4 + (int)g.MeasureString(_addSlideBtn.Text, _addSlideBtn.Font).Width, 24);
-				_removeSlideFolderButton.Location = new Point(_directoryList.Location.X + 4 + (int)g.MeasureString(_addSlideFolderButton.Text, _addSlideFolderButton.Font).Width, 24);
+				_deleteSlideBtn.Location = new Point(listWidth + Constants.UI.HSpace + (int)g.MeasureString(_addSlideBtn.Text, _addSlideBtn.Font).Width, 24);
+				_removeSlideFolderButton.Location = new Point(_directoryList.Location.X + Constants.UI.HSpace + (int)g.MeasureString(_addSlideFolderButton.Text, _addSlideFolderButton.Font).Width, 24);
 
 				_upBtn.Location = new Point(Width - 58,  (_slideList.Location.Y + _slideList.Size.Height)/2 - 30);
 				_downBtn.Location = new Point(Width - 58, (_slideList.Location.Y + _slideList.Size.Height)/2 + 30);
