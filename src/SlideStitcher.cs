@@ -512,23 +512,16 @@ namespace Selvivex.SlideStitcher
 			}
 			using (SaveFileDialog saveFileDialog = new SaveFileDialog())
 			{
-				try
+				saveFileDialog.CheckPathExists = true;
+				saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+				saveFileDialog.Filter = Utility.GetString(Constants.Strings.PowerPointSaveFilter);
+				saveFileDialog.OverwritePrompt = true;
+				if (saveFileDialog.ShowDialog() == DialogResult.OK)
 				{
-					saveFileDialog.CheckPathExists = true;
-					saveFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-					saveFileDialog.Filter = Utility.GetString(Constants.Strings.PowerPointSaveFilter);
-					saveFileDialog.OverwritePrompt = true;
-					if (saveFileDialog.ShowDialog() == DialogResult.OK)
-					{
-						string savePath = saveFileDialog.FileName;
-						// The filter index is passed on so the worker can choose the save format
-						// from the filter the user picked.
-						SavePlayList(savePath, slidePaths, saveFileDialog.FilterIndex);
-					}
-				}
-				finally
-				{
-					saveFileDialog.Dispose();
+					string savePath = saveFileDialog.FileName;
+					// The filter index is passed on so the worker can choose the save format
+					// from the filter the user picked.
+					SavePlayList(savePath, slidePaths, saveFileDialog.FilterIndex);
 				}
 			}
 		}
@@ -721,8 +714,7 @@ namespace Selvivex.SlideStitcher
 				openFileDialog.Filter = Utility.GetString(Constants.Strings.PowerPointFilter);
 				if (openFileDialog.ShowDialog() == DialogResult.OK)
 				{
-					string opfname = openFileDialog.FileName;
-					AddFile(opfname);
+					AddFile(openFileDialog.FileName);
 					// The file is copied into the current folder, so the list is reloaded to show
 					// it.
 					RefreshSlideList(_directoryList.CurrentPath);
