@@ -41,8 +41,8 @@ namespace Selvivex.SlideStitcher
         /// </summary>
         internal void LoadSettings()
         {
-            _checkboxEmbedTrueTypeFonts.Checked = Selvivex.SlideStitcher.Registry.GetBool(Selvivex.SlideStitcher.Registry.RootKey.CurrentUser, "EmbedFonts");
-            _checkboxUseFirstSlideDesign.Checked = Selvivex.SlideStitcher.Registry.GetBool(Selvivex.SlideStitcher.Registry.RootKey.CurrentUser, "UseFirstSlideDesign");
+            _checkboxEmbedTrueTypeFonts.Checked = Registry.GetBool(Registry.RootKey.CurrentUser, "EmbedFonts");
+            _checkboxUseFirstSlideDesign.Checked = Registry.GetBool(Registry.RootKey.CurrentUser, "UseFirstSlideDesign");
         }
 
         /// <summary>
@@ -53,20 +53,20 @@ namespace Selvivex.SlideStitcher
         {
             // Booleans are stored as lowercase "true" or "false", formatted and lowered with the
             // invariant culture so the stored text never depends on the user's locale.
-            Selvivex.SlideStitcher.Registry.SetValue(Selvivex.SlideStitcher.Registry.RootKey.CurrentUser, "EmbedFonts", _checkboxEmbedTrueTypeFonts.Checked.ToString(CultureInfo.InvariantCulture).ToLower(CultureInfo.InvariantCulture));
-            Selvivex.SlideStitcher.Registry.SetValue(Selvivex.SlideStitcher.Registry.RootKey.CurrentUser, "UseFirstSlideDesign", _checkboxUseFirstSlideDesign.Checked.ToString(CultureInfo.InvariantCulture).ToLower(CultureInfo.InvariantCulture));
+            Registry.SetValue(Registry.RootKey.CurrentUser, "EmbedFonts", _checkboxEmbedTrueTypeFonts.Checked.ToString(CultureInfo.InvariantCulture).ToLower(CultureInfo.InvariantCulture));
+            Registry.SetValue(Registry.RootKey.CurrentUser, "UseFirstSlideDesign", _checkboxUseFirstSlideDesign.Checked.ToString(CultureInfo.InvariantCulture).ToLower(CultureInfo.InvariantCulture));
         }
 
         #region non-generated code
 
         private void InitializeStrings()
         {
-            _checkboxEmbedTrueTypeFonts.Text = Selvivex.SlideStitcher.Utility.GetString(Selvivex.SlideStitcher.Constants.Strings.EmbedTrueTypeFontsSetting, null);
-            _checkboxUseFirstSlideDesign.Text = Selvivex.SlideStitcher.Utility.GetString(Selvivex.SlideStitcher.Constants.Strings.UseFirstSlideDesignSetting, null);
-            _btnOk.Text = Selvivex.SlideStitcher.Utility.GetString(Selvivex.SlideStitcher.Constants.Strings.OkayButton, null);
-            _btnCancel.Text = Selvivex.SlideStitcher.Utility.GetString(Selvivex.SlideStitcher.Constants.Strings.CancelButton, null);
+            _checkboxEmbedTrueTypeFonts.Text = Utility.GetString(Constants.Strings.EmbedTrueTypeFontsSetting, null);
+            _checkboxUseFirstSlideDesign.Text = Utility.GetString(Constants.Strings.UseFirstSlideDesignSetting, null);
+            _btnOk.Text = Utility.GetString(Constants.Strings.OkayButton, null);
+            _btnCancel.Text = Utility.GetString(Constants.Strings.CancelButton, null);
             
-            Text = Selvivex.SlideStitcher.Utility.GetString(Selvivex.SlideStitcher.Constants.Strings.SettingsDialogTitle, null);
+            Text = Utility.GetString(Constants.Strings.SettingsDialogTitle, null);
         }
 
         #endregion
