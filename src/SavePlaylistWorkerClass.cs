@@ -45,7 +45,7 @@ public class SavePlaylistWorkerClass
     /// <param name="slidePaths">The slides to stitch together.</param>
     /// <param name="embedFonts">Whether fonts will be embedded.</param>
     /// <param name="filterIndex">The filter index used.</param>
-    /// <param name="useFirstSlideDesign">Whether to use the first slide deisgn of all slides.</param>
+    /// <param name="useFirstSlideDesign">Whether to use the first slide design for all slides.</param>
     public SavePlaylistWorkerClass(Delegate progressDelegate, ContainerControl sender, string savePath, string[] slidePaths, bool embedFonts, int filterIndex, bool useFirstSlideDesign)
     {
         _container = sender;
