@@ -65,19 +65,14 @@ namespace Selvivex.SlideStitcher
 			// Initialize the FileSystemWatcher object.
 			_fileSystemWatcher = new System.IO.FileSystemWatcher();
 			_fileSystemWatcher.IncludeSubdirectories = false;
-			// The watcher needs an existing folder path here, and it watches that folder only; a
-			// folder that could not be made (an unplugged drive) is not watched.
-			if (Directory.Exists(_currentPath))
-			{
-				_fileSystemWatcher.Path = _currentPath;	      
-			}
 
 			_fileSystemWatcher.Created += new System.IO.FileSystemEventHandler(_fileSystemWatcher_Created);
 			_fileSystemWatcher.Deleted += new System.IO.FileSystemEventHandler(_fileSystemWatcher_Deleted);
 			_fileSystemWatcher.Renamed += new System.IO.RenamedEventHandler(_fileSystemWatcher_Renamed);
 
-			// Begin watching.
-			_fileSystemWatcher.EnableRaisingEvents = Directory.Exists(_currentPath);
+			// Begin watching. The watcher watches only that folder, and only if it exists; one that
+			// could not be made (an unplugged drive) is not watched.
+			this.CurrentPath = _currentPath;
 
 			if (slideDirectories.Length > 0)
 			{
